@@ -19,7 +19,7 @@ namespace Ejemplo
                 int InRespuesta = objCofto.ProgramLogin(new object[] { "admin", "clave", "EJ0001", "C:\\Origen", "", "", "", "EMP01" }, out objDataOut, out StError);
                 System.Console.WriteLine("Login: " + InRespuesta + " " + Texto(objDataOut) + " " + StError);
 
-                objCofto.EjecutarSQL(new object[] { "CREATE TABLE Empleados (Codigo TEXT, Sueldo REAL)" }, out objDataOut, out StError);
+                objCofto.EjecutarSQL(new object[] { "CREATE TABLE Empleados (Codigo TEXT, Sueldo DOUBLE)" }, out objDataOut, out StError);
                 InRespuesta = objCofto.EjecutarSQL(new object[] { "INSERT INTO Empleados VALUES (@Codigo, @Sueldo), ('E02', 2500)",
                     new object[] { "@Codigo", "String", "E01" }, new object[] { "@Sueldo", "Double", 1800.5 } }, out objDataOut, out StError);
                 System.Console.WriteLine("EjecutarSQL: " + InRespuesta + " " + StError);
