@@ -52,7 +52,7 @@ namespace KNmCoftoBD.Tests
                 Assert.Equal("Login o password vacío", StError);
             }
         }
-    
+
         [Fact]
         public void EjecutarSQL_CreaLlenaYLee_YSentenciaErradaDaError()
         {
@@ -92,7 +92,7 @@ namespace KNmCoftoBD.Tests
                 Assert.Equal(new object[] { new object[] { "" } }, (object[])objCofto.AS_GetRecords("Rec1", -1, out InRegistros, 0, "SELECT ?", ref objParams, ref objOwner));
             }
         }
-    
+
         [Fact]
         public void AS_ApplyUpdates_YAS_Execute_EscribenElProveedor()
         {
