@@ -426,13 +426,17 @@ namespace KNmCoftoBD
 
 
         /// <summary>
-        /// The address is stored for InicializaServer. Each call replaces the channel that all
-        /// later requests will use.
+        /// The address is stored for InicializaServer. Each call aborts the previous channel, which
+        /// may be faulted, and replaces it with the one that all later requests will use.
         /// </summary>
         public void Set_Appserver(string valueA, string valueB)
         {
             g_valueA = valueA;
             g_valueB = valueB;
+            if (com != null)
+            {
+                ((System.ServiceModel.IClientChannel)com).Abort();
+            }
             com = new ServiceWrapper<KNmCoftoBD.ServiceReference.IKNmCoftoWCF>(valueA, valueB).Channel;
         }
                 

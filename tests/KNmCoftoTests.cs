@@ -19,6 +19,12 @@ namespace KNmCoftoBD.Tests
             return InPuerto;
         }
 
+        static int ConexionesAbiertas(int pInPuerto)
+        {
+            return System.Array.FindAll(System.Net.NetworkInformation.IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpConnections(),
+                objConexion => objConexion.RemoteEndPoint.Port == pInPuerto && objConexion.State == System.Net.NetworkInformation.TcpState.Established).Length;
+        }
+
         static KNmCofto Conectar(int pInPuerto, string pStLogin, out int pInRespuesta, out object pDataOUT, out string pStError)
         {
             KNmCofto objCofto = new KNmCofto();
@@ -199,6 +205,10 @@ namespace KNmCoftoBD.Tests
                 Assert.Equal(new object[] { new object[] { 7L } }, (object[])objCofto.AS_GetRecords("", -1, out InRespuesta, 0, "SELECT ?", ref objParams, ref objOwner));
                 Assert.Equal("Login o password vacío", Assert.Throws<System.Runtime.InteropServices.COMException>(
                     () => objSinLogin.EjecutarSQL(new object[] { "SELECT 1" }, out objDataOut, out StError)).Message);
+                int InConexiones = ConexionesAbiertas(InPuerto);
+                objCofto.Set_Appserver("127.0.0.1", InPuerto.ToString());
+                Assert.Equal(0, objCofto.ProgramLogin(new object[] { "admin", "clave" }, out objDataOut, out StError));
+                Assert.Equal(InConexiones, ConexionesAbiertas(InPuerto));
             }
             objHost.Close();
         }
