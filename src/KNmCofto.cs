@@ -19,11 +19,11 @@ namespace KNmCoftoBD
         /// <summary>
         /// Establece la dirección de conexión a servidor de Negocio
         /// </summary>
-        /// <param name="valueA">IP</param>
-        /// <param name="valueB">Puerto</param>    
+        /// <param name="pStIP">IP</param>
+        /// <param name="pStPuerto">Puerto</param>    
         void Set_Appserver(
-        string valueA,
-        string valueB);
+        string pStIP,
+        string pStPuerto);
         /// <summary>
         /// Establece el login y password del servidor de Negocio y devuelve el acceso de la aplicacion.
         /// </summary>
@@ -145,7 +145,7 @@ namespace KNmCoftoBD
         object g_data_in;
         object g_data_out;
         string g_Txterror;
-        string g_valueA, g_valueB;
+        string g_StIP, g_StPuerto;
 
         #endregion
 
@@ -415,7 +415,7 @@ namespace KNmCoftoBD
         /// </summary>
         private void InicializaServer()
         {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_StIP, g_StPuerto);
             // ProgramLogin returns 0, not 1, when the server still cannot be reached, so this
             // check passes in that case and the caller's retry call then fails on its own.
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
@@ -429,15 +429,15 @@ namespace KNmCoftoBD
         /// The address is stored for InicializaServer. Each call aborts the previous channel, which
         /// may be faulted, and replaces it with the one that all later requests will use.
         /// </summary>
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string pStIP, string pStPuerto)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_StIP = pStIP;
+            g_StPuerto = pStPuerto;
             if (com != null)
             {
                 ((System.ServiceModel.IClientChannel)com).Abort();
             }
-            com = new ServiceWrapper<KNmCoftoBD.ServiceReference.IKNmCoftoWCF>(valueA, valueB).Channel;
+            com = new ServiceWrapper<KNmCoftoBD.ServiceReference.IKNmCoftoWCF>(pStIP, pStPuerto).Channel;
         }
                 
        
