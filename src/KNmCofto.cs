@@ -457,9 +457,8 @@ namespace KNmCoftoBD
                 // same login after a reconnection. It is cached even if the cast or the call below
                 // then fails.
                 g_data_in = p_data_in;
-                object[] objInput = (object[])p_data_in;
                 object[] objDataOut;
-                int InTemp = com.ProgramLogin(objInput, out objDataOut, out p_txtError);
+                int InTemp = com.ProgramLogin((object[])p_data_in, out objDataOut, out p_txtError);
                 p_data_out=objDataOut;
                 return InTemp;
             }
@@ -613,9 +612,8 @@ namespace KNmCoftoBD
             {
                 // The array of programs must be an object array. Any other value produces a
                 // COMException naming InvalidCastException.
-                object[] objpArrPrograma = (object[])pArrPrograma;
                 object[] objDataOut;
-                com.BuscarPathProgramaArreglo(objpArrPrograma, pStParams, pStTipUsua, pStCodUsua, out objDataOut);
+                com.BuscarPathProgramaArreglo((object[])pArrPrograma, pStParams, pStTipUsua, pStCodUsua, out objDataOut);
                 pDataOUT = objDataOut;
             }
             catch (System.ServiceModel.FaultException ex)
@@ -647,9 +645,7 @@ namespace KNmCoftoBD
             {
                 // The input must be an object array. The server's integer result is returned
                 // without any change.
-                object[] objpDataIN = (object[])pDataIN;               
-                int InTemp = com.GenerarRMT(objpDataIN);
-                return InTemp;
+                return com.GenerarRMT((object[])pDataIN);
             }
             catch (System.ServiceModel.FaultException ex)
             {
@@ -675,8 +671,7 @@ namespace KNmCoftoBD
             {
                 // There is no reconnection here. A lost session is reported with the inactivity
                 // message.
-                object[] objpDataIN = (object[])pDataIN;
-                com.AsignaEmpresa(objpDataIN);
+                com.AsignaEmpresa((object[])pDataIN);
             }
             catch (System.ServiceModel.FaultException ex)
             {
@@ -716,9 +711,8 @@ namespace KNmCoftoBD
             {
                 // The input must be an object array holding the SQL text first and parameter
                 // arrays after it.
-                object[] objpDataIN = (object[])pDataIN;                
                 object[] objDataOut;
-                int InTemp = com.EjecutarSQL(objpDataIN, out objDataOut, out pStError);
+                int InTemp = com.EjecutarSQL((object[])pDataIN, out objDataOut, out pStError);
                 pDataOUT = objDataOut;
                 return InTemp;
             }
@@ -729,12 +723,9 @@ namespace KNmCoftoBD
             catch (System.ServiceModel.CommunicationException)
             {
                 // Communication failures and timeouts both trigger one fresh login and one retry.
-                // The input is cast again because the variables inside the try block are out of
-                // scope here.
                 InicializaServer();
-                object[] objpDataIN = (object[])pDataIN;
                 object[] objDataOut;
-                int InTemp = com.EjecutarSQL(objpDataIN, out objDataOut, out pStError);
+                int InTemp = com.EjecutarSQL((object[])pDataIN, out objDataOut, out pStError);
                 pDataOUT = objDataOut;
                 return InTemp;
             }
@@ -743,9 +734,8 @@ namespace KNmCoftoBD
                 // This retry path is the same as the communication-failure path above. A second
                 // failure propagates unwrapped.
                 InicializaServer();
-                object[] objpDataIN = (object[])pDataIN;
                 object[] objDataOut;
-                int InTemp = com.EjecutarSQL(objpDataIN, out objDataOut, out pStError);
+                int InTemp = com.EjecutarSQL((object[])pDataIN, out objDataOut, out pStError);
                 pDataOUT = objDataOut;
                 return InTemp;
             }
